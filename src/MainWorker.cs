@@ -78,6 +78,20 @@ namespace ZalleDor
             Calls[0] = "FENVIDEX";
             Calls[1] = "VALVATOR";
             Calls[2] = "TELTANEX";
+            // A member list file replaces the fixed members: one "call,URL" (or "call,COL") a line.
+            if (ApplicationPath.FileExists(userPathFile))
+            {
+                CallCounter = 0;
+                foreach (string line in System.IO.File.ReadAllLines(userPathFile))
+                {
+                    if (line.Trim().Length == 0)
+                        continue;
+                    string[] parts = line.Split(new[] { ',' }, 2);
+                    Calls[CallCounter] = parts[0].Trim();
+                    URLs[CallCounter] = parts[1].Trim();
+                    CallCounter++;
+                }
+            }
         }
 
         public static void GetPathSettings()
