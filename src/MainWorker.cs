@@ -496,8 +496,8 @@ namespace ZalleDor
                 QSOStatList.Add(newVariable);
             }
             // SORT BY DESCENDING HERE:
-            // Score is descending, QSOs descending, Call Sign Ascending.
-            QSOStatList = QSOStatList.OrderByDescending(x => x.lScoreD).ThenByDescending(x => x.lQSOsD).ThenBy(x => x.lCallsD).ToList();
+            // Score is descending, QSOs descending (as numbers), Call Sign Ascending.
+            QSOStatList = QSOStatList.OrderByDescending(x => x.lScoreD).ThenByDescending(x => double.TryParse(x.lQSOsD, out double qsos) ? qsos : 0).ThenBy(x => x.lCallsD).ToList();
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace ZalleDor
 
         /// <summary>
         /// Builds totals.html and totals_exporter.txt from QSOStatList and MainWorker's totals. Any
-        /// exception leaves the earlier files unchanged.
+        /// exception is passed on to Upload, which shows it and sends nothing.
         /// </summary>
         private static void CreateHTMLFile()
         {
@@ -264,7 +264,7 @@ namespace ZalleDor
             }
             catch
             {
-
+                throw;
             }
         }
 

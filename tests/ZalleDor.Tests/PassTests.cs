@@ -52,6 +52,12 @@ namespace ZalleDor.Tests
             Assert.Contains("qsos{call=\"CHARLIE\"} 500\n", data);
             Assert.Equal("226 Transfer complete.", label.Text);
             Assert.Equal(page, File.ReadAllText(Path.Combine(servers.FtpDir, "totals.html"), System.Text.Encoding.GetEncoding("ISO-8859-1")));
+
+            // Equal scores rank by the larger QSO count, as a number.
+            Serve("echo", TestServers.HtmlPage("CQ WW CW", now, 800, 9, 0, 0, ""));
+            servers.Reset("ECHO", servers.Url("echo"), "BRAVO", servers.Url("bravo"));
+            MainWorker.ParseUploads(label);
+            Assert.Equal(new[] { "BRAVO", "ECHO" }, MainWorker.QSOStatList.Select(x => x.lCallsD));
         }
 
         [Fact]
@@ -138,6 +144,17 @@ namespace ZalleDor.Tests
             MainWorker.ParseUploads(label);
             Assert.Equal("226 Transfer complete.", label.Text);
             Assert.Equal(servers.ReadData("totals_exporter.txt"), File.ReadAllText(Path.Combine(servers.FtpDir, "club-data.txt")));
+
+            // A file that can't be written is shown, and nothing is sent.
+            string blocked = TestServers.NewFolder();
+            Directory.CreateDirectory(Path.Combine(blocked, "totals_exporter.txt"));
+            MainWorker.userPathSettings = blocked;
+            WebContestStatusUploader.DataFileFileName = "";
+            File.Delete(Path.Combine(servers.FtpDir, "totals.html"));
+            MainWorker.ParseUploads(label);
+            Assert.Contains("totals_exporter.txt", label.Text);
+            Assert.False(File.Exists(Path.Combine(servers.FtpDir, "totals.html")));
+            MainWorker.userPathSettings = servers.DataDir;
 
             WebContestStatusUploader.Password = "wrong";
             MainWorker.ParseUploads(label);
