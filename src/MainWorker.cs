@@ -287,8 +287,6 @@ namespace ZalleDor
         /// </summary>
         private static void ParseData(string qResponse)
         {
-            string userParse = CallsD[cycleCounter];
-
             // Parse Score
             string tempParse = ParseHTML(qResponse, "Total Score =", "</p>");
             // Falls back to a second score label when the first one is not present.
@@ -405,7 +403,6 @@ namespace ZalleDor
         {
             try
             {
-                string userParse = CallsD[cycleCounter];
                 ScoreD[cycleCounter] = 0;
                 // Score stays 0 when the field is missing or is not a number.
                 double.TryParse(StringFunctions.ParseFieldInXMLRecord(qResponse, "SCORE"), out ScoreD[cycleCounter]);
@@ -463,7 +460,7 @@ namespace ZalleDor
                 }
 
                 // see how many minutes was observed.
-                double xx = ((TimeSpan)(NowDateTime - DateTimeFromUTC)).TotalMinutes;
+                double xx = (NowDateTime - DateTimeFromUTC).TotalMinutes;
                 if (xx > 20.0)
                 {
                     return true;
@@ -509,7 +506,6 @@ namespace ZalleDor
         {
             try
             {
-                string userParse = CallsD[cycleCounter];
                 ScoreD[cycleCounter] = 0;
                 // The title is set to the filter itself so that a member found on the scoreboard
                 // always passes the title filter.
