@@ -231,31 +231,31 @@ namespace ZalleDor
                             TotalScore = TotalScore + ScoreD[cycleCounter];
 
                             // Add the QSOs to the total QSOs
-                            double QSOfromExcel = 0;
-                            double.TryParse(QSOsD[cycleCounter], out QSOfromExcel);
+                            double qsoCount = 0;
+                            double.TryParse(QSOsD[cycleCounter], out qsoCount);
                             // Fractional counts are truncated when added to the integer total.
-                            TotalQSOs = TotalQSOs + (int)QSOfromExcel;
+                            TotalQSOs = TotalQSOs + (int)qsoCount;
 
                             // update the url value
                             URLsD[cycleCounter] = URLs[i];
 
                             // Update the 20Min rate for the average
-                            double Rate20MinExcell = 0;
-                            double.TryParse(RateD[cycleCounter], out Rate20MinExcell);
+                            double rate = 0;
+                            double.TryParse(RateD[cycleCounter], out rate);
                             // Only positive rates count toward the averages, so idle or unparsed
                             // members do not pull the average down.
-                            if (Rate20MinExcell > 0)
+                            if (rate > 0)
                             {
-                                Total20Min += Rate20MinExcell;
+                                Total20Min += rate;
                                 Total20MinCount++;
                             }
 
                             // Update 60 Min
-                            Rate20MinExcell = 0;
-                            double.TryParse(Rate60D[cycleCounter], out Rate20MinExcell);
-                            if (Rate20MinExcell > 0)
+                            rate = 0;
+                            double.TryParse(Rate60D[cycleCounter], out rate);
+                            if (rate > 0)
                             {
-                                Total60Min += Rate20MinExcell;
+                                Total60Min += rate;
                                 Total60MinCount++;
                             }
 
@@ -460,8 +460,8 @@ namespace ZalleDor
                 }
 
                 // see how many minutes was observed.
-                double xx = (NowDateTime - DateTimeFromUTC).TotalMinutes;
-                if (xx > 20.0)
+                double minutesSinceUpload = (NowDateTime - DateTimeFromUTC).TotalMinutes;
+                if (minutesSinceUpload > 20.0)
                 {
                     return true;
                 }
